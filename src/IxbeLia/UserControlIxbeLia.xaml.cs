@@ -80,6 +80,7 @@ namespace IxbeLia
             this.EtsConnection = EtsConnection;
 
             this.InitializeComponent();
+            ctor_partial();
             if (this.ActualDevice == null)
             {
               this.ActualDevice = this.devices.ToList()[0];
@@ -93,6 +94,7 @@ namespace IxbeLia
         private void ctor_partial()
         {
             this.tbVersion.ToolTip = null;
+            this.tbVersion.Text = Tools.Version.CVersion.AssemblyVersion;
         }
 
         private void DebugOut()
@@ -174,7 +176,7 @@ namespace IxbeLia
                 List<EtsObjectSet> parasFromXml = new List<EtsObjectSet>();
                 foreach (var cob in dbDefs.CommunicationObject_List)
                 {
-                    parasFromXml.Add(new EtsObjectSet(Convert.ToUInt32(cob.ChannelNumber), cob, EtsConnection));
+                    parasFromXml.Add(new EtsObjectSet(Convert.ToUInt32(cob.ChannelNumber) + CONST.ObjNumberCorrection, cob, EtsConnection));
                 }
 
                 pb.max = dbDefs.CommunicationObject_List.Count;

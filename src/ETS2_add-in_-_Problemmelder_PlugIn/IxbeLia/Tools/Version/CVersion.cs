@@ -3,6 +3,8 @@ using System.Reflection;
 
 namespace IxbeLia.Tools.Version
 {
+    using Version = System.Version;
+
     // Zur Umwandlung der Versionsnummer in ein Build-Datum und eine Build-Uhrzeit:
     // Versionsnummer setzt sich (Beispiel) wie folgt zusammen:         1.0.3541.21833
     // Versionsnummer ist allgemein:                          <Major>.<Minor>.<Build>.<Revision>
