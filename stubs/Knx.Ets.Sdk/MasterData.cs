@@ -1,4 +1,4 @@
-// Stand-in for the ETS SDK: the KNX master data with its datapoint types.
+// Stand-in for the ETS SDK: the DOM base type, the com object priority and the KNX master data with its datapoint types.
 using System.Collections.Generic;
 
 namespace Knx.Ets.Sdk
