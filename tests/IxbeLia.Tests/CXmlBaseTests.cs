@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using IxbeLia.XmlReader;
@@ -36,13 +37,17 @@ namespace IxbeLia.Tests
   </CommunicationObject>
 </CODESYS_ETS_Export>";
 
+        static CODESYS_ETS_Export ReadText(string Xml, string file)
+        {
+            File.WriteAllText(file, Xml);
+            return CXmlBase<CODESYS_ETS_Export>.Read(file);
+        }
+
         [Fact]
         public void ReadGivesEveryFieldAndAMissingFileAnEmptyExport()
         {
             string file = Path.GetTempFileName();
-            File.WriteAllText(file, Export);
-
-            CODESYS_ETS_Export export = CXmlBase<CODESYS_ETS_Export>.Read(file);
+            CODESYS_ETS_Export export = ReadText(Export, file);
             File.Delete(file);
 
             Assert.True(export.FileExist);
@@ -77,8 +82,7 @@ namespace IxbeLia.Tests
         public void WriteThenReadGivesTheSameExport()
         {
             string file = Path.GetTempFileName();
-            File.WriteAllText(file, Export);
-            CODESYS_ETS_Export export = CXmlBase<CODESYS_ETS_Export>.Read(file);
+            CODESYS_ETS_Export export = ReadText(Export, file);
 
             export.Write(file);
             CODESYS_ETS_Export again = CXmlBase<CODESYS_ETS_Export>.Read(file);
@@ -87,8 +91,8 @@ namespace IxbeLia.Tests
             Assert.Equal("V01.00.39", again.MetaData_.VersionTxt);
             Assert.Equal(export.MetaData_.DateTime, again.MetaData_.DateTime);
             Assert.Equal(export.MetaData_.Name, again.MetaData_.Name);
-            Assert.Equal(export.CommunicationObject_List.Select(x => x.Identifier + x.ChannelNumber + x.DataPointType.Type + x.Direction + x.Name + x.ObjectFunction),
-                         again.CommunicationObject_List.Select(x => x.Identifier + x.ChannelNumber + x.DataPointType.Type + x.Direction + x.Name + x.ObjectFunction));
+            Func<CommunicationObject, string> fields = x => x.Identifier + x.ChannelNumber + x.DataPointType.Type + x.Direction + x.Name + x.ObjectFunction;
+            Assert.Equal(export.CommunicationObject_List.Select(fields), again.CommunicationObject_List.Select(fields));
         }
 
         // Script.Main writes 1000 objects for a test file
@@ -97,11 +101,9 @@ namespace IxbeLia.Tests
         {
             IxbeLia.Tools.Script.Main();
             string file = Path.GetTempFileName();
-            File.WriteAllText(file, "<CODESYS_ETS_Export>" + File.ReadAllText("test1k.txt") + "</CODESYS_ETS_Export>");
-            File.Delete("test1k.txt");
-
-            CODESYS_ETS_Export export = CXmlBase<CODESYS_ETS_Export>.Read(file);
+            CODESYS_ETS_Export export = ReadText("<CODESYS_ETS_Export>" + File.ReadAllText("test1k.txt") + "</CODESYS_ETS_Export>", file);
             File.Delete(file);
+            File.Delete("test1k.txt");
 
             Assert.Equal(1000, export.CommunicationObject_List.Count);
             Assert.Equal(1000, export.CommunicationObject_List.Select(x => x.ChannelNumber).Distinct().Count());
