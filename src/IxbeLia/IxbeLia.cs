@@ -40,7 +40,7 @@ namespace IxbeLia
 
         public XmlDocument UserConfiguration { get { return null; } }
 
-        public void Dispose() { UserControl local = ui; }
+        public void Dispose() { }
 
         public void Ets4SelectionChanged(IEnumerable<Knx.Ets.Sdk.DomObject> selectedObjects) { }
 

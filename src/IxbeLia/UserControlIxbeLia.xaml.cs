@@ -44,16 +44,12 @@ namespace IxbeLia
         [Conditional("DEBUG")]
         public static void DebugLogFunctionStart(ref DateTimeOffset Timestamp)
         {
-            new StackTrace();
-
             Timestamp = DateTimeOffset.Now;
         }
 
         [Conditional("DEBUG")]
         public static void DebugLogFunctionEnd(DateTimeOffset oldTimestamp)
         {
-            new StackTrace();
-            var span = DateTimeOffset.Now - oldTimestamp;
         }
 
         #endregion debug
@@ -510,7 +506,7 @@ namespace IxbeLia
                     dt = (v as DatapointSubtype).Parent;
                 }
 
-                if ((int)(dt.Number) == knxTypeMain)
+                if (dt.Number == knxTypeMain)
                 {
                     ret = true;
                     break;

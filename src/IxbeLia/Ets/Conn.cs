@@ -4,7 +4,6 @@ using Knx.Ets.Sdk.Project;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Media.TextFormatting;
 
 namespace IxbeLia.Ets
 {
@@ -63,8 +62,8 @@ namespace IxbeLia.Ets
             ComObjectInstanceRef cIr = null;
             if (device != null)
             {
-                List<ComObjectInstanceRef> oi = device.ActiveComObjectInstanceRefs.Cast<ComObjectInstanceRef>().ToList().
-                Where(obj => obj.Number.ToString() == number.ToString()).ToList();
+                List<ComObjectInstanceRef> oi = device.ActiveComObjectInstanceRefs.
+                Where(obj => obj.Number == number).ToList();
                 if (oi.Count > 0)
                     cIr = oi[0];
             }
@@ -160,13 +159,13 @@ namespace IxbeLia.Ets
         {
             var list = new List<Knx.Ets.Sdk.DomObject>();
             KnxMasterData MasterDatapoints = device.ComObjectInstanceRefs[0].Root.KnxMasterData;
-            var types = MasterDatapoints.DatapointTypes.Where(x => x.Number == (MainType));
+            var types = MasterDatapoints.DatapointTypes.Where(x => x.Number == MainType);
             var iTypes = types.OrderBy(type => type.Number);
             foreach (DatapointType type in iTypes)
             {
                 if (SubType == -1) list.Add(type);
                 var subtypes = type.DatapointSubtypes.OfType<DatapointSubtype>();
-                foreach (DatapointSubtype subtype in subtypes.Where(x => x.Number == (SubType)).OrderBy(st => st.Number))
+                foreach (DatapointSubtype subtype in subtypes.Where(x => x.Number == SubType).OrderBy(st => st.Number))
                 {
                     list.Add(subtype);
                 }

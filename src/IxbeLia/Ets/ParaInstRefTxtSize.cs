@@ -62,7 +62,7 @@ namespace IxbeLia.Ets
     {
         public string Uuid;
         public EtsObj EtsObj;
-        public UuidEtsObj(string uuid, Knx.Ets.Sdk.Project.ComObjectInstanceRef EtsObj)
+        public UuidEtsObj(string uuid, ComObjectInstanceRef EtsObj)
         {
             this.Uuid = uuid;
             this.EtsObj = new EtsObj(EtsObj);

@@ -122,7 +122,7 @@ namespace IxbeLia.Tools
             if (actualcount > max)
                 actualcount = Convert.ToInt32(max);
 
-            SetProgress((double)((actualcount * 1f) / (max * 1f)) * 100f, actualcount, forceRefresh);
+            SetProgress(actualcount / max * 100, actualcount, forceRefresh);
         }
         public void IncreaseProgressRefresh()
         {

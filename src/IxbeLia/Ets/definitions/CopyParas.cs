@@ -49,8 +49,8 @@ namespace IxbeLia.Ets.definitions
             this.ObjNum = ObjNum;
             sendCondReduced.GetParaFromEts(EtsConn, ObjNum);
             sendCond.GetParaFromEts(EtsConn, ObjNum);
-            sendingDifference.GetParaFromEts(EtsConn, ObjNum); ;
-            setEnableCyclic.GetParaFromEts(EtsConn, ObjNum); ;
+            sendingDifference.GetParaFromEts(EtsConn, ObjNum);
+            setEnableCyclic.GetParaFromEts(EtsConn, ObjNum);
             intervalCyclicSendDis.GetParaFromEts(EtsConn, ObjNum);
             setEnableCyclicRed.GetParaFromEts(EtsConn, ObjNum);
             intervalCyclicSendRedDis.GetParaFromEts(EtsConn, ObjNum);

@@ -64,9 +64,9 @@ namespace IxbeLia.Ets.definitions
             uint accesstype = 0;
             if ((Direction.ToLower().Contains("read") && Direction.ToLower().Contains("write")) || (Direction.ToLower().Contains("rw")))
                 accesstype = 3;
-            else if ((Direction.ToLower()).First<char>() == 'r')
+            else if (Direction.ToLower().First() == 'r')
                 accesstype = 1;
-            else if ((Direction.ToLower()).First<char>() == 'w')
+            else if (Direction.ToLower().First() == 'w')
                 accesstype = 2;
             return accesstype;
         }

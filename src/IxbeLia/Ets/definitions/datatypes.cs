@@ -28,15 +28,13 @@ namespace IxbeLia.Ets.definitions
         static bool replaceEscapeSequences(ref string s)
         {
             bool done = true;
-            string temp = "";
             //loop sollte nur einmal durchlaufen werden
             foreach (string key in EscapeSequences.Keys)
             {
                 if (s.Contains(key))
                 {
-                    temp = s.Replace(key, EscapeSequences[key]);
+                    s = s.Replace(key, EscapeSequences[key]);
                     done = false;
-                    s = temp;
                     //Break bwz continue nötig
                     break;
                 }
