@@ -2,6 +2,7 @@ using Knx.Ets.Sdk.Project;
 using Knx.Ets.Common.Types.Enumerations;
 using System.Collections.Generic;
 using Knx.Ets.Sdk;
+using IxbeLia.Ets.definitions;
 
 namespace IxbeLia.Ets
 {
@@ -137,14 +138,14 @@ namespace IxbeLia.Ets
             this.CommunicationFlag = true;
             switch (RW)
             {
-                case 1:
+                case (int)AccessType.AT_eRead:
                     // R
                     this.ReadFlag = true;
                     this.TransmitFlag = true;
                     this.UpdateFlag = false;
                     this.WriteFlag = false;
                     break;
-                case 2:
+                case (int)AccessType.AT_eWrite:
                     // W
                     this.ReadFlag = false;
                     this.TransmitFlag = true;
@@ -154,7 +155,7 @@ namespace IxbeLia.Ets
                 default:
                 // all
                 // 0
-                case 3:
+                case (int)AccessType.AT_eReadWrite:
                     this.ReadFlag = true;
                     this.WriteFlag = true;
                     this.UpdateFlag = true;

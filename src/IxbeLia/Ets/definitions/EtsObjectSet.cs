@@ -61,13 +61,13 @@ namespace IxbeLia.Ets.definitions
 
         public uint Direction2accessType(string Direction)
         {
-            uint accesstype = 0;
+            uint accesstype = (uint)AccessType.AT_eUndefined;
             if ((Direction.ToLower().Contains("read") && Direction.ToLower().Contains("write")) || (Direction.ToLower().Contains("rw")))
-                accesstype = 3;
+                accesstype = (uint)AccessType.AT_eReadWrite;
             else if (Direction.ToLower().First() == 'r')
-                accesstype = 1;
+                accesstype = (uint)AccessType.AT_eRead;
             else if (Direction.ToLower().First() == 'w')
-                accesstype = 2;
+                accesstype = (uint)AccessType.AT_eWrite;
             return accesstype;
         }
 
