@@ -533,17 +533,17 @@ namespace IxbeLia
 
             // NumberOfObjects
             ParameterInstanceRef uuidRef = null;
-            ComObjectInstanceRef pir = null;
+            ComObjectInstanceRef cIr = null;
             for (uint i = 1; i <= maxObj; i++)
             {
                 uuidRef = EtsConnection.GetParaByName("d_uuid_", i);
                 if (uuidRef != null)
                 {
-                    pir = EtsConnection.GetObjByNumber(i);
-                    if (pir != null)
+                    cIr = EtsConnection.GetObjByNumber(i);
+                    if (cIr != null)
                     {
                         string uuid = (string)uuidRef.Value;
-                        ret.Add(new UuidEtsObj(uuid, pir));
+                        ret.Add(new UuidEtsObj(uuid, cIr));
                     }
                 }
                 pb.IncreaseProgress(1, false);

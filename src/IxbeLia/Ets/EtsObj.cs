@@ -48,21 +48,21 @@ namespace IxbeLia.Ets
                 this.Connectors = EtsObj.Connectors;
         }
 
-        public EtsObj(ComObjectInstanceRef EtsObj1)
+        public EtsObj(ComObjectInstanceRef ComObj)
         {
-            Number = EtsObj1.Number;
-            Text = EtsObj1.Text;
-            Description = EtsObj1.Description;
-            FunctionText = EtsObj1.FunctionText;
-            Priority = EtsObj1.Priority;
-            CommunicationFlag = EtsObj1.CommunicationFlag;
-            ReadFlag = EtsObj1.ReadFlag;
-            ReadOnInitFlag = EtsObj1.ReadOnInitFlag;
-            TransmitFlag = EtsObj1.TransmitFlag;
-            UpdateFlag = EtsObj1.UpdateFlag;
-            WriteFlag = EtsObj1.WriteFlag;
-            DatapointTypes = new List<DomObject>(EtsObj1.DatapointTypes);
-            Connectors_ = GetEtsGroupAddresses(EtsObj1.Connectors);
+            Number = ComObj.Number;
+            Text = ComObj.Text;
+            Description = ComObj.Description;
+            FunctionText = ComObj.FunctionText;
+            Priority = ComObj.Priority;
+            CommunicationFlag = ComObj.CommunicationFlag;
+            ReadFlag = ComObj.ReadFlag;
+            ReadOnInitFlag = ComObj.ReadOnInitFlag;
+            TransmitFlag = ComObj.TransmitFlag;
+            UpdateFlag = ComObj.UpdateFlag;
+            WriteFlag = ComObj.WriteFlag;
+            DatapointTypes = new List<DomObject>(ComObj.DatapointTypes);
+            Connectors_ = GetEtsGroupAddresses(ComObj.Connectors);
         }
 
         /// <summary>

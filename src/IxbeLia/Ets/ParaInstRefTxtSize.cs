@@ -62,10 +62,10 @@ namespace IxbeLia.Ets
     {
         public string Uuid;
         public EtsObj EtsObj;
-        public UuidEtsObj(string uuid, ComObjectInstanceRef EtsObj)
+        public UuidEtsObj(string uuid, ComObjectInstanceRef ComObj)
         {
             this.Uuid = uuid;
-            this.EtsObj = new EtsObj(EtsObj);
+            this.EtsObj = new EtsObj(ComObj);
         }
     }
 }

@@ -104,9 +104,9 @@ namespace IxbeLia.Tools
             e.Cancel = !closeWindow;
         }
 
-        public void Close(bool p)
+        public void Close(bool CloseWindow)
         {
-            closeWindow = p;
+            closeWindow = CloseWindow;
             base.Close();
         }
     }
